@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class Rays : MonoBehaviour {
+    public float Size;
+    private LineRenderer Line;
+    private RaysReflect mRaysReflect;
+
+	void Start () {
+        Line = GetComponent<LineRenderer>();
+	}
+
+	void Update () {
+        RaycastHit hit;
+        // Casts along world forward, not the object's facing; the line end is set in local space.
+        Ray ray = new Ray(transform.position, Vector3.forward);
+        if (Physics.Raycast(ray.origin, ray.direction, out hit, Size))
+        {
+            // Shortens the beam to the hit point.
+            Line.SetPosition(1, new Vector3(0, 0, hit.distance));
+            print(hit.transform.name);
+            if (hit.transform.CompareTag("RaysReflect"))
+            {
+                // Caches the first reflector found; later hits on other reflectors reuse it.
+                if (mRaysReflect == null)
+                {
+                    mRaysReflect = hit.transform.GetComponent<RaysReflect>();
+                }
+                mRaysReflect.OnActive(hit, ray);
+
+             
+            }
+
+           
+        }
+        else
+        {
+            Line.SetPosition(1, new Vector3(0, 0, Size));
+            // Only the cached reflector is switched off when the beam stops hitting.
+            if (mRaysReflect != null)
+            {
+                mRaysReflect.OnDisable();
+            }
+        }
+	}
+ 
+
+
+}
