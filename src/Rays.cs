@@ -11,8 +11,8 @@ public class Rays : MonoBehaviour {
 
 	void Update () {
         RaycastHit hit;
-        // Casts along world forward, not the object's facing; the line end is set in local space.
-        Ray ray = new Ray(transform.position, Vector3.forward);
+        // Casts along the laser's own forward, the axis its line is drawn along in local space.
+        Ray ray = new Ray(transform.position, transform.forward);
         if (Physics.Raycast(ray.origin, ray.direction, out hit, Size))
         {
             // Shortens the beam to the hit point.

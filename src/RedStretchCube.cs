@@ -33,7 +33,7 @@ public class RedStretchCube : MonoBehaviour {
             RaycastHit hit = new RaycastHit();
             // Probes one unit from the top existing cube before the new one grows, nudging up a
             // player or rigidbody standing there.
-            if (Physics.Raycast(Cubes[NumberCubes - 2].position, Cubes[NumberCubes - 1].position, out hit, 1))
+            if (Physics.Raycast(Cubes[NumberCubes - 2].position, Cubes[NumberCubes - 1].position - Cubes[NumberCubes - 2].position, out hit, 1))
             {
                 if (hit.transform.CompareTag("Player"))
                 {
