@@ -52,13 +52,13 @@ namespace UnityEngine
         public static IReadOnlyDictionary<string, object> Prefs => PlayerPrefs.values;
         public static void ClearPrefs() => PlayerPrefs.values.Clear();
 
-        public static void Reset(int seed = 1)
+        public static void Reset()
         {
             objects.Clear(); doomed.Clear(); routines.Clear(); buildList.Clear(); Lines.Clear(); OpenedUrls.Clear();
             pendingLevel = null; QuitRequested = false; building = false;
             Time.frameCount = 0; Input.pending.Clear(); Input.down.Clear(); ClearPrefs();
             Application.platform = RuntimePlatform.Android; Application.loadedLevel = 0; Application.loadedLevelName = "";
-            Random.Source = new System.Random(seed);
+            Random.Source = new System.Random(1);
             Resetting?.Invoke();
         }
 
@@ -73,6 +73,7 @@ namespace UnityEngine
             foreach (var r in routines.ToList())
             {
                 if (!r.owner || !r.owner.gameObject.activeInHierarchy) { routines.Remove(r); continue; }
+                if (r.frame == Time.frameCount) continue;
                 r.www?.Wait();
                 if (Time.time >= r.wakeAt) Step(r);
             }
@@ -169,7 +170,8 @@ namespace UnityEngine
             catch (Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + " in " + b.GetType().Name + "." + name); }
         }
 
-        sealed class Routine { public MonoBehaviour owner; public IEnumerator body; public double wakeAt; public WWW www; }
+        // A coroutine resumes in a later frame than the one it last ran in.
+        sealed class Routine { public MonoBehaviour owner; public IEnumerator body; public double wakeAt; public WWW www; public int frame; }
 
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body)
         {
@@ -181,6 +183,7 @@ namespace UnityEngine
 
         static void Step(Routine r)
         {
+            r.frame = Time.frameCount;
             try { if (!r.body.MoveNext()) { routines.Remove(r); return; } }
             catch (Exception e) { routines.Remove(r); Debug.LogError(e.GetType().Name + ": " + e.Message + " in a coroutine of " + r.owner.GetType().Name); return; }
             r.www = r.body.Current as WWW;
