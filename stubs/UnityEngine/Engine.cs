@@ -121,7 +121,7 @@ namespace UnityEngine
 
         internal static T Hidden<T>() where T : MonoBehaviour, new()
         {
-            var found = objects.Where(o => o.keep && !o.destroyed).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+            var found = objects.Where(o => o.keep).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
             if (found != null) return found;
             var go = new GameObject(typeof(T).Name) { keep = true };
             return go.AddComponent<T>();

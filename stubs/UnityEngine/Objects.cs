@@ -91,9 +91,9 @@ namespace UnityEngine
                 return Engine.objects.Where(o => o.transform.parent == null && o.name == parts[0] && o.activeInHierarchy)
                     .Select(o => o.transform.Find(parts[1])).FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
             }
-            return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy && !o.destroyed);
+            return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
         }
-        public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy && !o.destroyed);
+        public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy);
 
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
@@ -211,7 +211,7 @@ namespace UnityEngine
         {
             Transform t = this;
             foreach (string part in path.Split('/'))
-                if ((t = t.children.FirstOrDefault(c => c.name == part && !c.destroyed)) == null) return null;
+                if ((t = t.children.FirstOrDefault(c => c.name == part)) == null) return null;
             return t;
         }
         public Transform FindChild(string name) => Find(name);
