@@ -29,13 +29,18 @@ public class Rays : MonoBehaviour {
 
              
             }
+            // A hit on anything else switches the cached reflector off.
+            else if (mRaysReflect != null)
+            {
+                mRaysReflect.OnDisable();
+            }
 
            
         }
         else
         {
             Line.SetPosition(1, new Vector3(0, 0, Size));
-            // Only the cached reflector is switched off when the beam stops hitting.
+            // The cached reflector is switched off when the beam stops hitting.
             if (mRaysReflect != null)
             {
                 mRaysReflect.OnDisable();

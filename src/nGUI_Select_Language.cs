@@ -49,8 +49,7 @@ public class nGUI_Select_Language : MonoBehaviour {
 	{
 		thisLabel = GetComponent<UILabel>();
 		
-		// On first run the language follows the system language. The "Language" key is written
-		// only by OnClick.
+		// On first run the language follows the system language and is saved as the "Language" key.
 		if(PlayerPrefs.GetInt("Start1Game", 0) == 0)
 		{
 			//First start game
@@ -100,9 +99,17 @@ public class nGUI_Select_Language : MonoBehaviour {
 	void GetDefaultLanguage()
 	{
 		if(Application.systemLanguage == SystemLanguage.Russian)
+		{
 			LanguageManager.LoadLanguageFile(Language.Russian);
+			thisLabel.text = "Rus";
+			PlayerPrefs.SetInt("Language", 1);
+		}
 		else
+		{
 			LanguageManager.LoadLanguageFile(Language.English);
+			thisLabel.text = "Eng";
+			PlayerPrefs.SetInt("Language", 0);
+		}
 		
 		// SetText assumes every public label and array element is assigned. An unassigned one
 		// throws and leaves the labels after it untranslated.

@@ -1,4 +1,5 @@
 // One short test for each job of shared/jobs.md, through the host's scenes and typed commands.
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -99,22 +100,31 @@ public class JobTests : Game
     }
 
     [Fact]
-    public void J09_LanguageSwitchTranslatesMenuAndPauseLabels()
+    public void J09_LanguageFollowsTheSystemOnFirstRunAndTheSwitchTranslatesAndSaves()
     {
-        Engine.Load(1);
-        Do("wait 0.1");
-        Assert.Equal("New Game", Get<UILabel>("Newgame").text);
-        Do("send Language OnClick");
+        var culture = CultureInfo.CurrentUICulture;
+        CultureInfo.CurrentUICulture = new CultureInfo("ru-RU");
+        try
+        {
+            Engine.Load(1);
+            Do("wait 0.1");
+        }
+        finally { CultureInfo.CurrentUICulture = culture; }
         Assert.Equal("Rus", Get<UILabel>("Language").text);
+        Assert.Equal(1, PlayerPrefs.GetInt("Language"));
         Assert.Equal("Новая игра", Get<UILabel>("Newgame").text);
         Assert.Equal("Чувствительность", Get<Menu>("Menu").SenName);
-        Engine.Load(1);
-        Do("wait 0.1");
-        Assert.Equal("Назад", Get<UILabel>("HelpBack").text);
         Engine.Load(2);
         Do("wait 0.1", "key Escape", "wait 0.1");
         Assert.Equal("Продолжить", Get<UILabel>("PausePanel/Resume").text);
         Assert.Equal("В меню", Get<UILabel>("PausePanel/Exit").text);
+        Engine.Load(1);
+        Do("wait 0.1", "send Language OnClick");
+        Assert.Equal("Eng", Get<UILabel>("Language").text);
+        Assert.Equal("New Game", Get<UILabel>("Newgame").text);
+        Engine.Load(1);
+        Do("wait 0.1");
+        Assert.Equal("Back", Get<UILabel>("HelpBack").text);
     }
 
     [Fact]
@@ -269,13 +279,18 @@ public class JobTests : Game
     }
 
     [Fact]
-    public void J22_BeamEndsAtTheReflectorAndBounces()
+    public void J22_BeamEndsAtWhatItHitsAndBouncesOffTheReflector()
     {
         Level();
         Do("wait 0.1");
         Assert.Equal(20, Get<LineRenderer>("LaserCube").positions[1].z);
         Do("goto LaserCube", "touch ButtonB", "wait 0.5");
         Assert.Equal(4.5f, Get<LineRenderer>("LaserCube").positions[1].z, 3);
+        Assert.True(Get<LineRenderer>("Reflector").enabled);
+        Do("set DragCube position 57.5,0,0", "wait 0.1");
+        Assert.Equal(2, Get<LineRenderer>("LaserCube").positions[1].z, 3);
+        Assert.False(Get<LineRenderer>("Reflector").enabled);
+        Do("set DragCube position 20,0,0", "wait 0.1");
         Assert.True(Get<LineRenderer>("Reflector").enabled);
         Do("touch ButtonA", "wait 0.5");
         Assert.False(Get<LineRenderer>("Reflector").enabled);
