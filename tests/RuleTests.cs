@@ -167,7 +167,7 @@ public class RuleTests : Game
     }
 
     [Fact]
-    public void LiteDoorOfBuildIndexFiveGoesToTheMenu()
+    public void DoorGoesToTheMenuFromLiteBuildIndexFiveAndFromLevelFive()
     {
         Level(5, 2);
         Do("enter Door Player", "wait 1.5");
@@ -176,6 +176,8 @@ public class RuleTests : Game
         Do("enter Door Player", "wait 1.5");
         Assert.Equal("Level5", Application.loadedLevelName);
         Assert.Equal(1, PlayerPrefs.GetInt("Level4"));
+        Do("wait 0.1", "enter Door Player", "wait 1.5");
+        Assert.Equal("Menu", Application.loadedLevelName);
     }
 
     [Fact]

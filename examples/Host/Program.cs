@@ -40,7 +40,7 @@ public static class Commands
                 case "enter": case "leave":
                     var other = Find(w[2]).GetComponent<Collider>();
                     Find(w[1]).SendMessage(w[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", other, SendMessageOptions.DontRequireReceiver);
-                    return w[0] + "ed " + w[1];
+                    return (w[0] == "enter" ? "entered " : "left ") + w[1];
                 case "goto":
                     var player = GameObject.FindGameObjectWithTag("Player").transform;
                     player.position = Find(w[1]).transform.position - new Vector3(0, 0, 3);
@@ -110,6 +110,7 @@ public static class Commands
         float f => f.ToString("0.###", CultureInfo.InvariantCulture),
         string s => "\"" + s + "\"",
         UnityEngine.Object o => o ? o.name : "null",
+        Material m => m.color.ToString(),
         System.Collections.IEnumerable e => "[" + string.Join(", ", e.Cast<object>().Select(Format)) + "]",
         _ => Convert.ToString(v, CultureInfo.InvariantCulture),
     };

@@ -106,7 +106,8 @@ public static class Scenes
         Obj("Pause").Add<Pause>(p => { p.mButtons = buttons; p.mPause = pausePanel; p.Player = events; });
 
         Obj("KillZone", 0, -20).Add<KillZone>(k => k.Player = player);
-        Obj("Door", 0, 0, 40).Add<Door>();
+        // Level5's inspector value: there is no level after it, so its door goes to the menu.
+        Obj("Door", 0, 0, 40).Add<Door>(d => d.LoadMenu = Application.loadedLevelName == "Level5");
         Obj("Checkpoint", 5, 0, -10).Add<SaveCheckpoint>(c => c.Point = new Vector3(5, 1, -10));
         Obj("SlopeTrigger", -5, 0, -10).Add<SlopeTrigger>();
 

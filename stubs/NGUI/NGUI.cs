@@ -11,7 +11,9 @@ public class UILabel : MonoBehaviour
 public class UISlider : MonoBehaviour
 {
     public delegate void OnDragFinished();
-    public float value;
+    float mValue;
+    /// <summary>Kept within 0..1.</summary>
+    public float value { get => mValue; set => mValue = Mathf.Clamp01(value); }
     /// <summary>Called when a drag of the slider ends.</summary>
     public OnDragFinished onDragFinished;
 }
