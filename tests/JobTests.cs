@@ -79,6 +79,9 @@ public class JobTests : Game
         Do("set DisableSound value true", "send Menu OnDisableSound", "wait 0.1");
         Assert.False(AudioController.IsPlaying("MenuSound"));
         Assert.Equal(0, PlayerPrefs.GetInt("DisableSound"));
+        Do("send Level1 OnClick", "wait 1");
+        Assert.Equal("Level1", Application.loadedLevelName);
+        Assert.False(AudioController.IsPlaying("Music1"));
         Engine.Load(1);
         Do("wait 0.1");
         Assert.True(Get<UIToggle>("DisableSound").value);
@@ -178,19 +181,23 @@ public class JobTests : Game
     {
         Level();
         var events = Get<vp_FPPlayerEventHandler>("Player");
-        Do("key Escape");
+        Do("send Gate GoPlus", "wait 0.1", "key Escape");
         Assert.False(Find("Buttons").activeSelf);
         Assert.True(Find("PausePanel").activeSelf);
         Assert.False(tControl.Enabled);
         Assert.True(events.Pause.Get());
-        Do("send Pause OnResume");
+        var gate = Pos("Gate");
+        Do("wait 1");
+        Near(gate, Pos("Gate"));
+        Do("send Pause OnResume", "wait 1");
         Assert.True(Find("Buttons").activeSelf);
         Assert.False(events.Pause.Get());
+        Near(new Vector3(45, 5, 4), Pos("Gate"));
         Do("key Joystick2Button2");
         Assert.False(Find("ButtonA").activeSelf);
-        Do("send Pause OnResetLevel", "wait 1");
+        Do("key Escape", "send Pause OnResetLevel", "wait 3");
         Assert.Equal(2, Engine.Lines.Count(l => l == "[Engine] loaded level 2 Level1"));
-        Do("send Pause OnExit", "wait 1");
+        Do("key Escape", "send Pause OnExit", "wait 3");
         Assert.Equal("Menu", Application.loadedLevelName);
     }
 
@@ -368,17 +375,23 @@ public class JobTests : Game
     }
 
     [Fact]
-    public void J29_EnemyChasesThenBombsAndRests()
+    public void J29_EnemyChasesJumpsLandsBombsAndRests()
     {
         Level();
+        var body = Get<Rigidbody>("Enemy");
         Do("goto Enemy", "wait 4.2");
-        Assert.True(Pos("Enemy").z < 0);
-        Do("set Player position " + Pos("Enemy").x + "," + Pos("Enemy").y + "," + (Pos("Enemy").z - 1), "wait 0.1");
+        Assert.True(Pos("Enemy").y > 0 && Pos("Enemy").z < 0);
+        Do("wait 6");
+        Assert.Equal(Vector3.zero, body.velocity);
+        Assert.Equal(0, Pos("Enemy").y, 3);
+        var rest = Pos("Enemy");
+        Do("set Player position " + rest.x + ",0," + (rest.z - 1), "wait 0.1");
         Assert.Equal(2f, Get<vp_FPPlayerEventHandler>("Player").BombShake.Last);
         Assert.True(Said("[AudioController] play CubeEnemy"));
-        var rest = Get<Rigidbody>("Enemy").velocity;
-        Do("wait 3.5");
-        Near(rest, Get<Rigidbody>("Enemy").velocity);
+        Do("set Player position " + rest.x + ",0," + (rest.z - 5), "wait 3.5");
+        Near(rest, Pos("Enemy"));
+        Do("wait 0.6");
+        Assert.True(Pos("Enemy").y > 0);
     }
 
     [Fact]
@@ -396,7 +409,7 @@ public class JobTests : Game
     public void J31_DecorDriftsAndSomeBodiesArePushed()
     {
         Level();
-        var bodies = Enumerable.Range(0, 100).Select(i => new GameObject("Body" + i)).Select(go => { var r = go.AddComponent<Rigidbody>(); go.AddComponent<DecorMove>(); return r; }).ToList();
+        var bodies = Enumerable.Range(0, 100).Select(i => new GameObject("Body" + i)).Select(go => { var r = go.AddComponent<Rigidbody>(); r.useGravity = false; go.AddComponent<DecorMove>(); return r; }).ToList();
         float y = Pos("DecorAir").y;
         Do("wait 0.15");
         Assert.All(bodies, b => Assert.Equal(Vector3.zero, b.velocity));

@@ -1,4 +1,5 @@
 // The rules, branches and error paths that the jobs rest on, related cases grouped.
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -241,8 +242,37 @@ public class RuleTests : Game
     public void ResettingTheLevelClearsTheCheckpoint()
     {
         Level();
-        Do("enter Checkpoint Player", "send Pause OnResetLevel", "wait 1");
+        Do("enter Checkpoint Player", "key Escape", "send Pause OnResetLevel", "wait 3");
         Near(new Vector3(0, 1, -10), Pos("Player"));
         Assert.NotNull(Find("Checkpoint"));
+    }
+
+    [Fact]
+    public void PreferencesWrittenInOneRunAreReadInTheNext()
+    {
+        string file = Path.GetTempFileName();
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", file);
+        var input = Console.In;
+        try
+        {
+            Run("wait 3", "send Language OnClick", "send Level1 OnClick", "wait 1", "enter Door Player", "wait 1.5");
+            Run("wait 3");
+            Assert.Equal("Rus", Get<UILabel>("Language").text);
+            Assert.True(Get<nGUI_Select_Level>("Level2").Open);
+        }
+        finally
+        {
+            Console.SetIn(input);
+            Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", null);
+            File.Delete(file);
+        }
+    }
+
+    /// <summary>The game started as a player starts it, with these lines typed.</summary>
+    static void Run(params string[] lines)
+    {
+        Engine.Reset();
+        Console.SetIn(new StringReader(string.Join("\n", lines)));
+        Commands.Main();
     }
 }

@@ -1,21 +1,52 @@
 // The game's start: does the engine's part and no more. It registers the scenes, loads scene 0 and
 // takes typed commands, one a line, as the player's input; each is answered on the output.
+// PlayerPrefs last between runs in the file that PLAYERPREFS_FILE names (by default ~/.playerprefs).
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
 public static class Commands
 {
+    static string prefsFile, savedPrefs;
+
     public static void Main()
     {
+        prefsFile = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") is { Length: > 0 } file ? file
+            : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".playerprefs");
+        LoadPrefs();
         Scenes.Register();
         Engine.Load(0);
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+        {
             if (line.Trim() != "") Console.WriteLine("> " + Execute(line));
+            SavePrefs();
+        }
+        SavePrefs();
     }
+
+    // One preference a line: key, type and value, separated by tabs.
+    static void LoadPrefs()
+    {
+        if (File.Exists(prefsFile))
+            foreach (string[] p in File.ReadAllLines(prefsFile).Select(l => l.Split('\t')).Where(p => p.Length == 3))
+                if (p[1] == "int") PlayerPrefs.SetInt(p[0], int.Parse(p[2], CultureInfo.InvariantCulture));
+                else PlayerPrefs.SetFloat(p[0], Number(p[2]));
+        savedPrefs = PrefsText();
+    }
+
+    // Written when they have changed.
+    static void SavePrefs()
+    {
+        string text = PrefsText();
+        if (text != savedPrefs) File.WriteAllText(prefsFile, savedPrefs = text);
+    }
+
+    static string PrefsText() => string.Concat(Engine.Prefs.OrderBy(p => p.Key, StringComparer.Ordinal)
+        .Select(p => p.Key + "\t" + (p.Value is int ? "int" : "float") + "\t" + Convert.ToString(p.Value, CultureInfo.InvariantCulture) + "\n"));
 
     /// <summary>Runs one typed command and returns its answer.</summary>
     public static string Execute(string line)

@@ -36,7 +36,14 @@ public static class Scenes
 
     static void Menu()
     {
-        Obj("AudioController").Add<AudioController>(a => { a.musicPlaylist = new[] { "MenuSound" }; a.Lengths["MenuSound"] = 600; });
+        // One controller for the whole game: it outlives scene loads, so the first menu creates it.
+        if (GameObject.Find("AudioController") == null)
+            Obj("AudioController").Add<AudioController>(a =>
+            {
+                a.musicPlaylist = new[] { "Music1", "Music2" };
+                a.Lengths["MenuSound"] = 600;
+                a.Lengths["Music1"] = a.Lengths["Music2"] = 60;
+            });
         GameObject Panel(string name, bool shown) => Obj(name, shown ? 0 : 1500);
         var menu = Obj("Menu").Add<Menu>(m =>
         {
@@ -82,7 +89,8 @@ public static class Scenes
 
     static void Level()
     {
-        Obj("AudioController").Add<AudioController>(a => { a.musicPlaylist = new[] { "Music1", "Music2" }; a.Lengths["Music1"] = a.Lengths["Music2"] = 60; });
+        // Under the layout, its top at the cubes' bottoms: bodies come to rest on it.
+        Obj("Floor", 45, -1, 15).Add<BoxCollider>(f => f.size = new Vector3(200, 1, 200));
 
         var player = Obj("Player", 0, 1, -10, tag: "Player");
         player.Add<CharacterController>();

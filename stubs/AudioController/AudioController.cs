@@ -16,6 +16,9 @@ public class AudioController : MonoBehaviour
     public readonly Dictionary<string, float> Playing = new Dictionary<string, float>();
     int playlistIndex = -1;
 
+    // The controller outlives scene loads.
+    void Awake() => DontDestroyOnLoad(gameObject);
+
     static AudioController Instance
     {
         get

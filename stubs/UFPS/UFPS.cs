@@ -25,7 +25,8 @@ public class vp_FPController : MonoBehaviour
 public class vp_FPPlayerEventHandler : MonoBehaviour
 {
     public vp_Message<float> BombShake = new vp_Message<float>();
-    public vp_Value<bool> Pause = new vp_Value<bool>();
+    /// <summary>Stops the game's time while set.</summary>
+    public vp_Value<bool> Pause = new vp_Value<bool>(paused => Time.timeScale = paused ? 0 : 1);
     public vp_Activity Slope = new vp_Activity();
 }
 
@@ -40,8 +41,10 @@ public class vp_Message<T>
 public class vp_Value<T>
 {
     T value;
+    readonly Action<T> onSet;
+    public vp_Value(Action<T> onSet = null) { this.onSet = onSet; }
     public T Get() => value;
-    public void Set(T v) => value = v;
+    public void Set(T v) { value = v; onSet?.Invoke(v); }
     public override string ToString() => value + "";
 }
 

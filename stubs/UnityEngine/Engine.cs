@@ -56,7 +56,7 @@ namespace UnityEngine
         {
             objects.Clear(); doomed.Clear(); routines.Clear(); buildList.Clear(); Lines.Clear(); OpenedUrls.Clear();
             pendingLevel = null; QuitRequested = false; building = false;
-            Time.frameCount = 0; Input.pending.Clear(); Input.down.Clear(); ClearPrefs();
+            Time.frameCount = 0; Time.elapsed = 0; Time.timeScale = 1; Input.pending.Clear(); Input.down.Clear(); ClearPrefs();
             Application.platform = RuntimePlatform.Android; Application.loadedLevel = 0; Application.loadedLevelName = "";
             Random.Source = new System.Random(1);
             Resetting?.Invoke();
@@ -65,10 +65,14 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.frameCount++;
+            Time.elapsed += Time.timeScale / 60.0;
             Input.BeginFrame();
             foreach (var b in Live()) if (!b.started && Ready(b)) { b.started = true; Call(b, "Start"); }
-            foreach (var b in Live()) if (b.started && Ready(b)) Call(b, "FixedUpdate");
-            Physics.Step();
+            if (Time.timeScale > 0)
+            {
+                foreach (var b in Live()) if (b.started && Ready(b)) Call(b, "FixedUpdate");
+                Physics.Step();
+            }
             foreach (var b in Live()) if (b.started && Ready(b)) Call(b, "Update");
             foreach (var r in routines.ToList())
             {

@@ -1,5 +1,5 @@
-// Stand-in for the Unity 4 engine (not Unity's code): box colliders, rays, simple bodies without
-// gravity or collisions, the camera's rays, line renderers and materials. Nothing is drawn.
+// Stand-in for the Unity 4 engine (not Unity's code): box colliders, rays, simple bodies that fall
+// and come to rest on a box below them (no other collisions), the camera's rays, line renderers and materials. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -110,12 +110,25 @@ namespace UnityEngine
 
         static Vector3 Divide(Vector3 a, Vector3 b) => new Vector3(a.x / b.x, a.y / b.y, a.z / b.z);
 
-        // The physics step: bodies move and turn by their velocities.
+        const float Gravity = 9.81f, Skin = 0.01f;
+
+        // The physics step: gravity pulls the bodies down, they move and turn by their velocities, and
+        // one that comes down onto a box stops on it, at rest.
         internal static void Step()
         {
             foreach (var r in Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null).ToList())
             {
-                r.transform.position += r.velocity * Time.fixedDeltaTime;
+                if (r.useGravity) r.velocity.y -= Gravity * Time.fixedDeltaTime;
+                Vector3 move = r.velocity * Time.fixedDeltaTime;
+                // Cast down from just above the body's bottom; its own box, which holds the start, is passed through.
+                var own = r.GetComponent<Collider>();
+                Vector3 bottom = r.transform.position - new Vector3(0, (own == null ? 0 : Math.Abs(own.BoxSize.y * r.transform.lossyScale.y) / 2) - Skin, 0);
+                if (move.y < 0 && Raycast(bottom, new Vector3(0, -1, 0), out var floor, Skin - move.y))
+                {
+                    move = new Vector3(0, Skin - floor.distance, 0);
+                    r.velocity = Vector3.zero;
+                }
+                r.transform.position += move;
                 if (r.angularVelocity != Vector3.zero)
                     r.transform.rotation = Quaternion.Euler(r.angularVelocity * (Time.fixedDeltaTime * 180 / (float)Math.PI)) * r.transform.rotation;
             }
@@ -126,6 +139,7 @@ namespace UnityEngine
     {
         public Vector3 velocity, angularVelocity;
         public float mass = 1;
+        public bool useGravity = true;
         public void AddForce(Vector3 force) => velocity += force * (Time.fixedDeltaTime / mass);
         public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
         public void AddTorque(Vector3 torque) => angularVelocity += torque * (Time.fixedDeltaTime / mass);

@@ -27,9 +27,12 @@ namespace UnityEngine
     public static class Time
     {
         public static int frameCount { get; internal set; }
-        public static float time => (float)(frameCount / 60.0);
-        public static float deltaTime => Engine.FrameTime;
-        public static float smoothDeltaTime => Engine.FrameTime;
+        internal static double elapsed;
+        /// <summary>The game's time runs at this rate; 0 stops it.</summary>
+        public static float timeScale { get; set; } = 1;
+        public static float time => (float)elapsed;
+        public static float deltaTime => Engine.FrameTime * timeScale;
+        public static float smoothDeltaTime => deltaTime;
         public static float fixedDeltaTime => Engine.FrameTime;
     }
 
