@@ -1,5 +1,6 @@
 // Stand-in for the Unity 4 engine (not Unity's code): box colliders, rays, simple bodies that fall
-// and come to rest on a box below them (no other collisions), the camera's rays, line renderers and materials. Nothing is drawn.
+// and come to rest on a box below them (no other collisions), the camera's rays, line renderers and
+// materials. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Linq;
