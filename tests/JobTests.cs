@@ -319,7 +319,7 @@ public class JobTests : Game
     }
 
     [Fact]
-    public void J24_StretchStackGrowsAndNudgesWhatStandsOnTop()
+    public void J24_StretchStackGrowsAndLiftsWhatStandsOnTop()
     {
         Level();
         Do("set Player position 70,1.5,0", "send Stack OnActive", "wait 0.3");
@@ -329,6 +329,9 @@ public class JobTests : Game
         Do("send Stack OnDisable", "wait 0.3");
         Assert.Equal(1, Get<BoxCollider>("Stack").size.y, 3);
         Near(Vector3.zero, Find("Cube2").transform.localScale);
+        // A body resting on the stack rides up as it grows.
+        Do("set Player position 0,0,-10", "send Stack OnActive", "set Enemy position 70,2.2,0", "wait 1", "send Stack OnActive", "wait 0.5");
+        Near(new Vector3(70, 3, 0), Pos("Enemy"));
     }
 
     [Fact]

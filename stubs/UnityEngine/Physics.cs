@@ -1,6 +1,6 @@
-// Stand-in for the Unity 4 engine (not Unity's code): box colliders, rays, simple bodies that fall
-// and come to rest on a box below them (no other collisions), the camera's rays, line renderers and
-// materials. Nothing is drawn.
+// Stand-in for the Unity 4 engine (not Unity's code): box colliders, rays, simple bodies that fall,
+// come to rest on a box below them and ride up on it as it rises (no other collisions), the camera's
+// rays, line renderers and materials. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -114,19 +114,20 @@ namespace UnityEngine
         const float Gravity = 9.81f, Skin = 0.01f;
 
         // The physics step: gravity pulls the bodies down, they move and turn by their velocities, and
-        // one that comes down onto a box stops on it, at rest.
+        // one that comes down onto a box, or that a box rises into the lower half of, stands on the
+        // box's top, at rest.
         internal static void Step()
         {
             foreach (var r in Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null).ToList())
             {
                 if (r.useGravity) r.velocity.y -= Gravity * Time.fixedDeltaTime;
                 Vector3 move = r.velocity * Time.fixedDeltaTime;
-                // Cast down from just above the body's bottom; its own box, which holds the start, is passed through.
+                // Cast down from the body's centre; its own box, which holds the start, is passed through.
                 var own = r.GetComponent<Collider>();
-                Vector3 bottom = r.transform.position - new Vector3(0, (own == null ? 0 : Math.Abs(own.BoxSize.y * r.transform.lossyScale.y) / 2) - Skin, 0);
-                if (move.y < 0 && Raycast(bottom, new Vector3(0, -1, 0), out var floor, Skin - move.y))
+                float half = own == null ? 0 : Math.Abs(own.BoxSize.y * r.transform.lossyScale.y) / 2;
+                if (move.y < 0 && Raycast(r.transform.position, new Vector3(0, -1, 0), out var floor, half + Skin - move.y))
                 {
-                    move = new Vector3(0, Skin - floor.distance, 0);
+                    move = new Vector3(0, half - floor.distance, 0);
                     r.velocity = Vector3.zero;
                 }
                 r.transform.position += move;
