@@ -53,7 +53,7 @@ public class PlayerShooter : MonoBehaviour {
         Ray ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0));
         RaycastHit hit;
 
-        if (Physics.Raycast(ray, out hit, Layer))
+        if (Physics.Raycast(ray, out hit, Mathf.Infinity, Layer))
         {
             if (hit.transform.parent)
             {
@@ -127,7 +127,7 @@ public class PlayerShooter : MonoBehaviour {
         Ray ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0));
         RaycastHit hit;
 
-        if (Physics.Raycast(ray, out hit, Layer))
+        if (Physics.Raycast(ray, out hit, Mathf.Infinity, Layer))
         {
             if (hit.transform.parent)
             {

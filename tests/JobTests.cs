@@ -209,6 +209,10 @@ public class JobTests : Game
         Assert.True(Said("[AudioController] play Fire"));
         Do("goto DecorAir", "key Joy2 Axis 5+");
         Assert.True(Said("[AudioController] play FireError"));
+        // A cube on a layer outside the mask is not hit.
+        Get<PlayerShooter>("Player/Camera").Layer = 1 << 20;
+        Do("goto JumpCube", "touch ButtonA");
+        Assert.Equal("[AudioController] play FireError", Engine.Lines.Last(l => l.Contains("play Fire")));
     }
 
     [Fact]

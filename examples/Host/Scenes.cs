@@ -105,7 +105,8 @@ public static class Scenes
 
         var camera = Obj("Camera", parent: player.transform, tag: "MainCamera");
         camera.Add<Camera>();
-        camera.Add<PlayerShooter>(s => { s.ButtonA = a; s.ButtonB = b; s.Layer = 100; });
+        // The inspector's layer mask: Everything.
+        camera.Add<PlayerShooter>(s => { s.ButtonA = a; s.ButtonB = b; s.Layer = -1; });
 
         var pausePanel = Obj("PausePanel");
         foreach (string key in new[] { "Resume", "ResetLevel", "Exit" })

@@ -118,6 +118,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Infinity = float.PositiveInfinity;
         public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static int FloorToInt(float f) => (int)Math.Floor(f);

@@ -65,14 +65,15 @@ namespace UnityEngine
             Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList();
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
 
-        // The nearest box along the ray; a ray that starts inside a box does not hit it.
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
+        // The nearest box along the ray on a layer of the mask; a ray that starts inside a box does not hit it.
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = -1)
         {
             direction = direction.normalized;
             hitInfo = default;
             float best = maxDistance;
-            foreach (var c in Colliders())
+            foreach (var c in Colliders().Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
             {
                 Transform t = c.transform;
                 Vector3 s = t.lossyScale;
