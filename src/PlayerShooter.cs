@@ -215,6 +215,9 @@ public class PlayerShooter : MonoBehaviour {
     {
         if (Active)
         {
+            // A cube still shrinking from an earlier press is already listed and counted.
+            if (CubesGiveUp.Contains(hit.transform.gameObject)) return;
+
             GivingUpCube = hit.transform.gameObject;
 
             CubesGiveUp.Add(GivingUpCube);

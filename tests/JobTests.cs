@@ -234,7 +234,7 @@ public class JobTests : Game
     {
         Level();
         var shooter = Get<PlayerShooter>("Player/Camera");
-        Do("goto PickUp1", "touch ButtonA", "wait 0.3");
+        Do("goto PickUp1", "touch ButtonA", "touch ButtonA", "wait 0.3");
         Assert.Equal(1, shooter.Cubes);
         Near(new Vector3(2000, 2000, 2000), Pos("PickUp1"));
         Do("goto SetPickUp", "touch ButtonB", "wait 0.3");
