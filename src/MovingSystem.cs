@@ -49,15 +49,14 @@ public class MovingSystem : MonoBehaviour
 			SaveVec = t.localScale;
 			break;
 		}
-		// Axes whose Use flag is off keep the saved value.
+		// X/Y/Z are angles for a rotation. Axes whose Use flag is off keep the saved value.
 		if (Type == mTransform.Rotation) {
-			NextQuat = new Quaternion (UseX == true ? X : SaveQuat.x, UseY == true ? Y : SaveQuat.y, UseZ == true ? Z : SaveQuat.z, 0);
+			NextQuat = Quaternion.Euler (UseX == true ? X : SaveQuat.eulerAngles.x, UseY == true ? Y : SaveQuat.eulerAngles.y, UseZ == true ? Z : SaveQuat.eulerAngles.z);
 		} else {
 			NextVec = new Vector3 (UseX == true ? X : SaveVec.x, UseY == true ? Y : SaveVec.y, UseZ == true ? Z : SaveVec.z);	
 		}
 		 if (mBoolean)
 		 {
-			mBoolean = !mBoolean;
 			GO();
 		 }
 	}

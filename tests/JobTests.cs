@@ -346,6 +346,10 @@ public class JobTests : Game
         Near(new Vector3(45, 5, 4), Pos("Gate"));
         Do("send Gate GoMinus", "wait 0.5");
         Near(new Vector3(45, 0, 4), Pos("Gate"));
+        // A turn, set to go to its target from the start.
+        Engine.Load(2);
+        Do("set Gate Type Rotation", "set Gate Y 90", "set Gate mBoolean true", "wait 0.5");
+        Near(new Vector3(0, 90, 0), Find("Gate").transform.eulerAngles);
     }
 
     [Fact]
