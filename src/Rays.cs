@@ -20,9 +20,10 @@ public class Rays : MonoBehaviour {
             print(hit.transform.name);
             if (hit.transform.CompareTag("RaysReflect"))
             {
-                // Caches the first reflector found; later hits on other reflectors reuse it.
-                if (mRaysReflect == null)
+                // Caches the reflector hit; one hit before is switched off when the beam moves on.
+                if (mRaysReflect != hit.transform.GetComponent<RaysReflect>())
                 {
+                    if (mRaysReflect != null) mRaysReflect.OnDisable();
                     mRaysReflect = hit.transform.GetComponent<RaysReflect>();
                 }
                 mRaysReflect.OnActive(hit, ray);

@@ -45,15 +45,16 @@ public class RaysReflect : MonoBehaviour {
 
                 RaycastHit hit;
 
-                // Casts from the hit point up to Size; on a miss the line runs full length.
+                // Casts from the hit point up to Size; on a miss the line runs full length. The line,
+                // in local space, runs along the bounce.
                 if (Physics.Raycast(mhit.point, inDirection, out hit, Size))
                 {
-                    Line.SetPosition(1, new Vector3(0, 0, hit.distance));
+                    Line.SetPosition(1, transform.InverseTransformDirection(inDirection) * hit.distance);
 
                 }
                 else 
                 {
-                        Line.SetPosition(1, new Vector3(0, 0, Size));
+                        Line.SetPosition(1, transform.InverseTransformDirection(inDirection) * Size);
                 }
             }
 

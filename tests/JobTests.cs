@@ -303,7 +303,18 @@ public class JobTests : Game
         Assert.False(Get<LineRenderer>("Reflector").enabled);
         Do("set DragCube position 20,0,0", "wait 0.1");
         Assert.True(Get<LineRenderer>("Reflector").enabled);
+        // Bounced straight back, 4 units to the laser cube's face.
+        Near(new Vector3(-4, 0, 0), Get<LineRenderer>("Reflector").positions[1]);
         Do("touch ButtonA", "wait 0.5");
+        Assert.False(Get<LineRenderer>("Reflector").enabled);
+        // The beam moves on to another reflector.
+        var other = new GameObject("Reflector2") { tag = "RaysReflect" };
+        other.transform.position = new Vector3(55, 0, 5);
+        other.AddComponent<BoxCollider>();
+        other.AddComponent<LineRenderer>().enabled = false;
+        other.AddComponent<RaysReflect>();
+        Do("wait 0.1");
+        Assert.True(other.GetComponent<LineRenderer>().enabled);
         Assert.False(Get<LineRenderer>("Reflector").enabled);
     }
 
