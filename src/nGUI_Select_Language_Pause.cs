@@ -8,9 +8,9 @@ public class nGUI_Select_Language_Pause : MonoBehaviour
     void Start()
     {
         thisLabel = GetComponent<UILabel>();
-        // A null Key falls back to the label's own text, so the inspector text doubles as the
-        // lookup key.
-        if (Key == null) Key = thisLabel.text;
+        // An unset (null or empty) Key falls back to the label's own text, so the inspector text
+        // doubles as the lookup key.
+        if (string.IsNullOrEmpty(Key)) Key = thisLabel.text;
         // Any stored value other than 0 selects Russian.
         if (PlayerPrefs.GetInt("Language", 0) == 0) LanguageManager.LoadLanguageFile(Language.English);
         else LanguageManager.LoadLanguageFile(Language.Russian);

@@ -118,6 +118,8 @@ public class JobTests : Game
         Assert.Equal("Новая игра", Get<UILabel>("Newgame").text);
         Assert.Equal("Чувствительность", Get<Menu>("Menu").SenName);
         Engine.Load(2);
+        // An unset key, as the inspector saves it: the label's own text is the key.
+        Get<nGUI_Select_Language_Pause>("PausePanel/Exit").Key = "";
         Do("wait 0.1", "key Escape", "wait 0.1");
         Assert.Equal("Продолжить", Get<UILabel>("PausePanel/Resume").text);
         Assert.Equal("В меню", Get<UILabel>("PausePanel/Exit").text);
