@@ -19,6 +19,7 @@ public class DecalSystem : MonoBehaviour {
         // Tweens the material colour to mColor, then chains the fade out.
         HOTween.To(gameObject.renderer.material, mSpeed, new TweenParms()
                       .Prop("color", mColor)
+                      .Ease(mAnimation)
                       .OnStepComplete(Stop));
     }
 
@@ -28,6 +29,7 @@ public class DecalSystem : MonoBehaviour {
         HOTween.To(gameObject.renderer.material, mSpeed, new TweenParms()
                       .Delay(5f)
                       .Prop("color", new Color(mColor.r, mColor.g, mColor.b, 0.0f))
+                      .Ease(mAnimation)
                       .OnStepComplete(Destroy));
     }
 

@@ -141,15 +141,19 @@ public class EasyFader : MonoBehaviour {
         Texture2D t = CreateTexture();
         FadeOut(color, speed,t);
     }
+    static Texture2D whiteTexture;
     static Texture2D CreateTexture()
     {
-        // A 1x1 white texture, so GUI.color alone sets the drawn colour.
+        // A 1x1 white texture, so GUI.color alone sets the drawn colour. Made once and shared by
+        // every fade.
+        if (whiteTexture != null) return whiteTexture;
         Texture2D t = new Texture2D(1, 1);
         t.SetPixel(0, 0, Color.white);
         t.SetPixel(1, 0, Color.white);
         t.SetPixel(0, 1, Color.white);
         t.SetPixel(1, 1, Color.white);
         t.Apply();
+        whiteTexture = t;
         return t;
     }
 

@@ -30,12 +30,13 @@ public class RateSystem : MonoBehaviour {
 		
 		if(PlayerPrefs.GetInt("TypeGame") == 2)
 		{
-			// The downloaded text is opened as the store link.
+			// The downloaded text is opened as the store link; a failed download opens nothing.
 			WWW www = new WWW("https://downloads.example/CubediseLite.txt");
 			
 			yield return www;
 			
-			Application.OpenURL(www.text);
+			if (string.IsNullOrEmpty(www.error))
+				Application.OpenURL(www.text);
 		}
 		else
 		{
@@ -43,7 +44,8 @@ public class RateSystem : MonoBehaviour {
 			
 			yield return www;
 			
-			Application.OpenURL(www.text);
+			if (string.IsNullOrEmpty(www.error))
+				Application.OpenURL(www.text);
 		}
 	}
 	
